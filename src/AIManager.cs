@@ -49,6 +49,7 @@ public class AIManager : MonoBehaviour {
         }
         // Runs even before the race starts so the engine idles at the starting speed.
         engineAudioHandler.enginePitch(currentVel);
+        DorbeLix.Managers.Manager.Score.speed = currentVel;
     }
 
     private void moveParentObj()

@@ -1,0 +1,12 @@
+namespace DorbeLix.Managers
+{
+    public enum AudioSoundFx
+    {
+        NotSet,
+        MenuClick,
+        MenuBack,
+        CountdownOngoing,
+        CountdownEnd,
+        Gantry
+    }
+}

@@ -1,0 +1,7 @@
+namespace DorbeLix.Managers
+{
+    public enum GameActivity
+    {
+        LoadingScene
+    }
+}

@@ -1,0 +1,11 @@
+namespace DorbeLix.Managers
+{
+    /// <summary>
+    /// Each value is the name of the scene it loads.
+    /// </summary>
+    public enum SceneNames
+    {
+        GameMenu,
+        GameMain
+    }
+}

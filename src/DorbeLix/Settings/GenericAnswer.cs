@@ -1,0 +1,9 @@
+namespace DorbeLix.Settings
+{
+    public enum GenericAnswer
+    {
+        Okay,
+        Yes,
+        No
+    }
+}

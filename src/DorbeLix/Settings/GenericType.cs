@@ -1,0 +1,8 @@
+namespace DorbeLix.Settings
+{
+    public enum GenericType
+    {
+        OkayOnly,
+        YesAndNo
+    }
+}
