@@ -55,7 +55,6 @@ namespace UnityEngine
             this.name = name;
             transform = (Transform)Attach(types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform());
             Engine.objects.Add(this);
-            foreach (Type t in types.Where(t => t != typeof(RectTransform))) AddComponent(t);
         }
 
         internal Component Attach(Component c)
