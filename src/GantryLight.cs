@@ -1,5 +1,6 @@
 using DorbeLix.Managers;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class GantryLight : MonoBehaviour {
@@ -12,7 +13,8 @@ public class GantryLight : MonoBehaviour {
     public delegate void GantryLightEvent(int car);
     public static event GantryLightEvent OnCarStartEvent;
     public static event GantryLightEvent OnCarEndEvent;
-    GameObject go;
+    // The cars that entered since the light last turned red; each gets its end event then.
+    List<GameObject> cars = new List<GameObject>();
 
     void Start()
     {
@@ -27,7 +29,7 @@ public class GantryLight : MonoBehaviour {
     {
         if (other.gameObject.tag == "Car")
         {
-            go = other.gameObject;
+            if (!cars.Contains(other.gameObject)) cars.Add(other.gameObject);
             // Layer 8 is the player car, so only it plays the gantry sound.
             if (other.gameObject.layer == 8)
             {
@@ -35,7 +37,7 @@ public class GantryLight : MonoBehaviour {
              }
 
             // A second car restarts the red timer, so the light stays green for 1.75 s after the
-            // most recent car.
+            // most recent car; the earlier car still waits in cars for its end event.
             StopAllCoroutines();
             // The car index is the layer minus 8, so car layers must start at 8.
             PublishStartEvent(other.gameObject.layer - 8);
@@ -48,9 +50,9 @@ public class GantryLight : MonoBehaviour {
     {
         yield return waitTime;
         gameObject.GetComponent<Renderer>().material = Red;
-        // Uses the last car that entered, so when two cars pass close together only the later one
-        // gets an end event.
-        PublishEndEvent(go.layer - 8);
+        // Every car that entered while the light was green gets its end event.
+        foreach (GameObject car in cars) PublishEndEvent(car.layer - 8);
+        cars.Clear();
     }
 
     void PublishStartEvent(int car)

@@ -95,6 +95,8 @@ public class TrackTests : GameTest
         Assert.Equal("Green", Get<Renderer>("Gantry").material.name);
         Run("wait 0.6");
         Assert.Equal("Red", Get<Renderer>("Gantry").material.name);
+        Assert.Equal(Get<Image>("LightA").color, (Color)new Color32(0xF9, 0x15, 0x2F, 0xFF));
+        Assert.Equal(Get<Image>("LightB").color, (Color)new Color32(0xF9, 0x15, 0x2F, 0xFF));
     }
 
     [Fact]
