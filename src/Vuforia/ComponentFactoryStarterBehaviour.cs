@@ -8,10 +8,6 @@ namespace Vuforia
 {
     public class ComponentFactoryStarterBehaviour : MonoBehaviour
     {
-        public ComponentFactoryStarterBehaviour()
-        {
-        }
-
         private void Awake()
         {
             // Collects private and public instance methods declared on this exact type;
