@@ -19,9 +19,7 @@ public class EngineAudioHandler : MonoBehaviour {
     public void enginePitch(float vel)
     {
         // Pitch is 0.9 + 0.525 × speed; the starting speed 0.5 gives about 1.16.
-        pitch = 0.525f;
-        pitch = pitch * vel;
-        pitch += 0.9f;
+        pitch = 0.9f + 0.525f * vel;
 
         // Restarts the engine clip whenever it ends; the pitch below also applies to clips already
         // playing.
